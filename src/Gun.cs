@@ -58,9 +58,7 @@ public class Gun : MonoBehaviour {
 			currentBullets--;
 			StartCoroutine (PlayFireAnim ());
 			GameObject bulletInstance = Instantiate (bullet, bulletPos.position,Quaternion.identity) as GameObject;
-			// Multiplying by deltaTime ties the bullet speed to the frame time; at 60 fps this
-			// gives 25 / 60, about 0.42 units per second.
-			bulletInstance.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, bulletSpeed * Time.deltaTime);
+			bulletInstance.GetComponent<Rigidbody2D> ().velocity = new Vector2 (0, bulletSpeed);
 			bullets.text = "Bullets : " + currentBullets;
 			Destroy (bulletInstance, 3f);
 		} else {
