@@ -80,14 +80,9 @@ namespace UnityEngine {
 		}
 	}
 
+	// Only what the game's screenshot passes; no renderer reads it.
 	public struct Rect {
-		public float x, y, width, height;
-
 		public Rect (float x, float y, float width, float height) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
 		}
 	}
 

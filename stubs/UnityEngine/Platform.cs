@@ -17,7 +17,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public enum KeyCode { None, Escape }
+	public enum KeyCode { Escape }
 
 	/// <summary>
 	/// One finger, read as the mouse, and the keys; the start sets them.
@@ -174,10 +174,7 @@ namespace UnityEngine {
 		}
 	}
 
-	public class YieldInstruction {
-	}
-
-	public sealed class WaitForSeconds : YieldInstruction {
+	public sealed class WaitForSeconds {
 		internal readonly float seconds;
 
 		public WaitForSeconds (float seconds) {
@@ -185,10 +182,10 @@ namespace UnityEngine {
 		}
 	}
 
-	public sealed class WaitForFixedUpdate : YieldInstruction {
+	public sealed class WaitForFixedUpdate {
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction {
+	public sealed class WaitForEndOfFrame {
 	}
 
 	public enum TextureFormat { RGB24 }
