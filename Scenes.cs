@@ -116,7 +116,9 @@ public static class Scenes {
 		sound.gameObject.AddComponent<AudioSource> ().clip = new AudioClip ("Music");
 		sound.gameObject.AddComponent<AudioSource> ();
 
-		// The gun stands low on the left: screen pixels 120 to 216 across, 80 to 176 up.
+		// The guns stand in a holder low on the left: screen pixels 120 to 216 across, 80 to 176 up.
+		Transform guns = new GameObject ("Guns").transform;
+		guns.position = new Vector3 (-3f, -8f, 0f);
 		GameObject bullet = Engine.Prefab ("Bullet");
 		bullet.tag = "Bullet";
 		bullet.AddComponent<Rigidbody2D> ().gravityScale = 0f;
@@ -125,6 +127,7 @@ public static class Scenes {
 		game.allGuns = new GameObject[6];
 		for (int i = 0; i < game.allGuns.Length; i++) {
 			game.allGuns[i] = Box ("Gun" + (i + 1), "Untagged", -3f, -8f, 1.5f, 1.5f);
+			game.allGuns[i].transform.parent = guns;
 			Gun gun = game.allGuns[i].AddComponent<Gun> ();
 			gun.bullet = bullet;
 			gun.bullets = bullets;

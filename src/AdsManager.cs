@@ -166,13 +166,17 @@ public class AdsManager : MonoBehaviour
         Time.timeScale = 1;
 
         // Keeps only the first AdsManager found and destroys the game objects of the rest. The
-        // loop stops before index 0, so one instance always survives.
+        // loop stops before index 0, so one instance always survives; the rest start nothing.
         AdsManager[] obj = GameObject.FindObjectsOfType<AdsManager>();
         if (obj.Length > 1)
         {
             for (int i = obj.Length - 1; i > 0; i--)
             {
                 Destroy(obj[i].gameObject);
+            }
+            if (obj[0] != this)
+            {
+                return;
             }
         }
 

@@ -223,13 +223,15 @@ public class GameManager : MonoBehaviour {
 				allBirds [i].GetComponent<Bird> ().FreeMe ();
 			}
 		}
+		// Only this round's birds are destroyed, so a retry within the 2 seconds keeps the new ones.
+		System.Collections.Generic.List<GameObject> freedBirds = new System.Collections.Generic.List<GameObject> (allBirds);
 		yield return new WaitForSeconds (2f);
-		for (int i = 0; i < allBirds.Count; i++) {
-			if (allBirds [i] != null) {
-				Destroy (allBirds [i]);
+		for (int i = 0; i < freedBirds.Count; i++) {
+			if (freedBirds [i] != null) {
+				Destroy (freedBirds [i]);
 			}
 		}
-		allBirds.Clear ();
+		allBirds.RemoveAll (freedBirds.Contains);
 	}
 	#endregion
 
@@ -401,6 +403,7 @@ public class GameManager : MonoBehaviour {
 		string msgbody = MediaShareBody;
 		// Encode texture into PNG
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		string destination = Path.Combine(Application.persistentDataPath,
 			System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes(destination, dataToSave);
@@ -415,9 +418,8 @@ public class GameManager : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("setType", "text/plain");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"),msgbody);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"),subject);
-			// This second setType replaces "text/plain", so the intent is sent as image/jpeg even
-			// though the file is encoded as PNG.
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			// This second setType replaces "text/plain", so the intent is sent as the PNG image it holds.
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity =unity.GetStatic<AndroidJavaObject>("currentActivity");

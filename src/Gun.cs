@@ -29,7 +29,7 @@ public class Gun : MonoBehaviour {
 	void Start () {
 		currentBullets = maxBullets;
 		bullets.text = "Bullets : " + currentBullets;
-		myInitialPos = transform.position;
+		myInitialPos = transform.localPosition;
 	}
 	
 	// Update is called once per frame

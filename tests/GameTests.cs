@@ -128,6 +128,16 @@ public class GameTests {
 		Assert.True (Game.gameoverPanel.activeSelf);
 		Run ("click Retry");
 		Assert.True (Game.maingamePanel.activeSelf && !Game.gameoverPanel.activeSelf && !Game.isGameover);
+		// A retry within 2 seconds of a game over keeps the new round's birds; the old ones go.
+		UnityEngine.Object.Destroy (UnityEngine.Object.FindObjectOfType<EscapeArea> ().gameObject);
+		Run ("wait 0.5");
+		Game.GameOver ();
+		GameObject[] old = Game.allBirds.ToArray ();
+		Run ("click Retry", "wait 0.5");
+		GameObject[] birds = Game.allBirds.Except (old).ToArray ();
+		Run ("wait 2");
+		Assert.True (old.Length > 0 && old.All (b => b == null));
+		Assert.Contains (birds, b => b != null && Game.allBirds.Contains (b));
 	}
 
 	[Fact]
@@ -346,6 +356,15 @@ public class GameTests {
 		Assert.Contains ("[StartApp] banner shown at the TOP", log);
 		Assert.Matches ("Received Registration Token: [0-9a-f]{32}", log);
 		Assert.Contains ("[AdMob] banner hidden", Log (AdsManager.Instance.HideAdmobBanner));
+		// Of two AdsManagers in a scene, the second is destroyed and starts nothing.
+		Engine.Register ("TwoAdsManagers", () => {
+			new GameObject ("AdsManager").AddComponent<AdsManager> ();
+			new GameObject ("AdsManager").AddComponent<AdsManager> ();
+		});
+		log = Log (() => Engine.Load ("TwoAdsManagers")) + Run ("wait 0", "wait 0");
+		Assert.Single (log.Split (Environment.NewLine), l => l == "AdsManager RequestAdmobBanner");
+		Assert.Single (log.Split (Environment.NewLine), l => l.StartsWith ("Received Registration Token"));
+		Assert.Single (UnityEngine.Object.FindObjectsOfType<AdsManager> ());
 	}
 
 	[Fact]

@@ -33,8 +33,13 @@ namespace UnityEngine {
 			return (Object)MemberwiseClone ();
 		}
 
+		// Other objects, such as a texture, hold nothing native here and go at once.
 		public static void Destroy (Object obj, float t = 0f) {
-			Engine.Destroy ((GameObject)obj, t);
+			if (obj is GameObject target) {
+				Engine.Destroy (target, t);
+			} else {
+				obj.destroyed = true;
+			}
 		}
 
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) {
