@@ -209,7 +209,7 @@ public class AdsManager : MonoBehaviour
     /// </summary>
     private static void logDebug(string str)
     {
-        Debug.Log("" + str);
+        Debug.Log(str);
     }
 
 

@@ -179,7 +179,7 @@ public class GameManager : MonoBehaviour {
 
 	public void OpenUrl(string url){
 		logDebug ("MainMenu OpenURL" + url);
-		Application.OpenURL (string.Empty + url);
+		Application.OpenURL (url);
 	}
 
 	/*NOTE - >  ToggleSound Value  = 1 ; is used when user clicks sound button in pause 
@@ -211,7 +211,7 @@ public class GameManager : MonoBehaviour {
 	#region Co-routine Functions
 
 	private void logDebug(string str){
-		Debug.Log (string.Empty + str);
+		Debug.Log (str);
 	}
 
 	IEnumerator FreeAllBirds(){

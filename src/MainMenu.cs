@@ -52,7 +52,7 @@ public class MainMenu : MonoBehaviour {
 
 	public void OpenUrl(string url){
 		Debug.Log ("MainMenu OpenURL" + url);
-		Application.OpenURL (string.Empty + url);
+		Application.OpenURL (url);
 	}
 
 
