@@ -44,8 +44,7 @@ public class Bird : MonoBehaviour {
 
 		// With the default velocityX of 9 the speed lands in [9, 16); above 11 the excess is taken
 		// off velocityY, so 14 gives 6 + (11 - 14) = 3.
-		float temp = UnityEngine.Random.Range (velocityX, velocityX + 7f);
-		velocityX = temp;
+		velocityX = UnityEngine.Random.Range (velocityX, velocityX + 7f);
 		if (velocityX > 11f) {
 			velocityY +=  11f - velocityX;
 		}
